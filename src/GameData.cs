@@ -552,9 +552,7 @@ public class GameData {
                 // Substring throw.
                 uid = uid.Substring(uid.Length - 6, 6);
                 int uidNum = Convert.ToInt32(uid, 16);
-                // Enum count minus one: with the two current members modulo is 1, so uidNum % 1 is
-                // always 0 and every new user gets Mode_Default.
-                int modulo = Enum.GetValues(typeof(GameModeType)).Length - 1;//GameModeType enum count
+                int modulo = Enum.GetValues(typeof(GameModeType)).Length;//GameModeType enum count
                 uidNum = (modulo > 0) ? uidNum % modulo : 0;
 
                 Debug.Log("##########AB Test uid New User===========modulo=" + modulo);
