@@ -257,9 +257,8 @@ public class AdsManager : MonoBehaviour {
         // code is only logged.
         if (action == 1)
         {
-            // Banner clicks are sent with a literal 4 for Click and source 1, since no banner
-            // placement is tracked.
-            RenveVanHelper.TrackADS(EAdsType.banner.ToString(), 4, 1, RenveVanHelper.ADS_FAILED.None);
+            // Banner clicks are sent with source 1, since no banner placement is tracked.
+            RenveVanHelper.TrackADS(EAdsType.banner.ToString(), (int)EActionType.Click, 1, RenveVanHelper.ADS_FAILED.None);
             EventTrackingHelper.TrackEvent("click banner");
         }
         else if (action == 2)
