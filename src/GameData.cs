@@ -351,8 +351,7 @@ public class GameData {
         DateTime loginDate = new DateTime(int.Parse(strArray[0]), int.Parse(strArray[1]), int.Parse(strArray[2]));
         // Whole days since first login, truncated; the current time is measured against midnight
         // of the first day, so day 1 means the next calendar day.
-        TimeSpan timeSpan = DateTime.Now - loginDate;
-        int retinationDay = timeSpan.Days;
+        int retinationDay = (DateTime.Now - loginDate).Days;
 
         // Each retention event only fires when the check runs on exactly that day, and its flag
         // stops it from firing twice; a day with no call is never reported later.
